@@ -15,7 +15,7 @@ namespace SPCAMLEditor
       if (config.GACRegisterd)
         return;
 
-      string endCmdPath = Environment.CurrentDirectory + "\\install.cmd";
+      string endCmdPath = Path.Combine(Environment.CurrentDirectory, "install.cmd");
       if (File.Exists(endCmdPath))
       {
         System.Diagnostics.ProcessStartInfo StartInfo = new System.Diagnostics.ProcessStartInfo(endCmdPath);

@@ -20,7 +20,7 @@ namespace SPCAMLEditor
 
     public static RenderTemplate GetRenderTemplate(SPSite site)
     {
-      string filePath = Environment.CurrentDirectory + "\\CamlRenderTemplate.htm";
+      string filePath = Path.Combine(Environment.CurrentDirectory, "CamlRenderTemplate.htm");
       string html = File.ReadAllText(filePath);
       html = html.Replace("~sitecollection", site.Url);
       return new RenderTemplate(html, site);

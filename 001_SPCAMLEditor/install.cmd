@@ -1,0 +1,2 @@
+#!/bin/sh
+gacutil -i SPCAMLEditor.Web.dll
