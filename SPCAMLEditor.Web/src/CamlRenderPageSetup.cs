@@ -8,12 +8,12 @@ namespace SPCAMLEditor.Web
         private const string FILE_NAME = @"CamlRender.aspx";
         public static void Setup(SPWeb web, string file)
         {
-            byte[] files = File.ReadAllBytes(file);
+            byte[] content = File.ReadAllBytes(file);
             if (web.RootFolder.Files[FILE_NAME] != null)
             {
                 web.RootFolder.Files.Delete(FILE_NAME);
             }
-            web.RootFolder.Files.Add(FILE_NAME, files);
+            web.RootFolder.Files.Add(FILE_NAME, content);
         }
     }
 }

@@ -15,11 +15,10 @@ namespace SPCAMLEditor
       if (config.GACRegisterd)
         return;
 
-      string endCmdPath = Path.Combine(Environment.CurrentDirectory, "install.cmd");
-      if (File.Exists(endCmdPath))
+      string installCmdPath = Path.Combine(Environment.CurrentDirectory, "install.cmd");
+      if (File.Exists(installCmdPath))
       {
-        System.Diagnostics.ProcessStartInfo StartInfo = new System.Diagnostics.ProcessStartInfo(endCmdPath);
-        System.Diagnostics.Process.Start(StartInfo);
+        System.Diagnostics.Process.Start(installCmdPath);
         config.GACRegisterd = true;
         config.Save();
       }
